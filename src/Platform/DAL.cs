@@ -109,17 +109,17 @@ namespace IS.GTNExpert.Platform.DAL.Common
 		{
 			List<T> list = new List<T>();
 			using (DbDataReader r = cmd.ExecuteReader())
+			{
+				PropertyInfo[] props = Enumerable.Range(0, r.FieldCount).Select(i => typeof(T).GetProperty(r.GetName(i))).ToArray();
 				while (r.Read())
 				{
 					T item = new T();
-					for (int i = 0; i < r.FieldCount; i++)
-					{
-						PropertyInfo p = typeof(T).GetProperty(r.GetName(i));
+					for (int i = 0; i < props.Length; i++)
 						if (!r.IsDBNull(i))
-							p.SetValue(item, Convert.ChangeType(r.GetValue(i), p.PropertyType));
-					}
+							props[i].SetValue(item, Convert.ChangeType(r.GetValue(i), props[i].PropertyType));
 					list.Add(item);
 				}
+			}
 			return list;
 		}
 	}
