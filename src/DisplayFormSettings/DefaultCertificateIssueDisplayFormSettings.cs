@@ -31,7 +31,7 @@ namespace IS.GTNExpert.BLL.Certificate.DisplayFormSettings
 	}
 
 	/// <summary>
-	/// Locks the issue reason and turns off all three printouts and the deprivation-info request.
+	/// Locks the issue reason and turns off both printouts and the deprivation-info request.
 	/// </summary>
 	public sealed class MoscowCertificateIssueDisplayFormSettings : DefaultCertificateIssueDisplayFormSettings
 	{
